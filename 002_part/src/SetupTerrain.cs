@@ -1,6 +1,8 @@
 using UnityEngine;
 
 public partial class SetupTerrain : MonoBehaviour {
+    public Terrain terrain;
+    public Texture2D sourceTexture;
 
     // Use this for initialization
     void Start () {
