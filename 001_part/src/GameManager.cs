@@ -64,9 +64,7 @@ public class GameManager : MonoBehaviour
 		visRay[2].origin = go.transform.position - new Vector3(go.renderer.bounds.extents.x * -1 * 0.65f, 0, go.renderer.bounds.extents.z);
 		visRay[2].direction = new Vector3(0, 0, -1);
 		RaycastHit hit = new RaycastHit();
-		// The loop starts and ends at 1, so no ray is cast and this method returns false whenever
-		// a renderer is present.
-		for (int i = 1; i < 1; i++)
+		for (int i = 0; i < 3; i++)
 		{
 			if (Physics.Raycast(visRay[i], out hit, go.renderer.bounds.extents.y))
 			{
