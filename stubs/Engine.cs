@@ -41,10 +41,10 @@ namespace UnityEngine
 		static void Send(string name, object value = null)
 		{
 			foreach (var go in objects.ToList())
-				if (go.active && !go.destroyed) Tell(go, name, value);
+				if (go.active) Tell(go, name, value);
 		}
 
-		internal static IEnumerable<Collider> Colliders() => objects.Where(o => o.active).SelectMany(o => o.components.OfType<Collider>()).ToList();
+		internal static List<Collider> Colliders() => objects.Where(o => o.active).SelectMany(o => o.components.OfType<Collider>()).ToList();
 
 		// Forgets every object, kept ones too, and the input: a new run.
 		public static void Reset()
@@ -124,7 +124,7 @@ namespace UnityEngine
 				go.transform.position += body.velocity * dt;
 				body.force = Vector3.zero;
 			}
-			var all = Colliders().ToList();
+			var all = Colliders();
 			for (int i = 0; i < all.Count; i++)
 				for (int j = i + 1; j < all.Count; j++)
 				{
