@@ -85,9 +85,9 @@ public static class Scenes
 		billboard.transform.rotation = Quaternion.LookRotation(new Vector3(0, 0, -1), Vector3.up);
 
 		var terrain = Thing("Terrain", new Vector3(0, -1000, 0), new Vector3(1000, 1, 1000));
-		terrain.AddComponent<Terrain>().terrainData = new TerrainData();
 		var setup = terrain.AddComponent<SetupTerrain>();
-		setup.terrain = (Terrain)terrain.GetComponent(typeof(Terrain));
+		setup.terrain = terrain.AddComponent<Terrain>();
+		setup.terrain.terrainData = new TerrainData();
 		setup.sourceTexture = heightmap;
 
 		manager.player = player;
@@ -166,12 +166,8 @@ public static class Scenes
 		return pickup;
 	}
 
-	static Transform Child(GameObject parent, string name)
-	{
-		var child = Thing(name, parent.transform.position, Vector3.one);
-		child.transform.parent = parent.transform;
-		return child.transform;
-	}
+	static void Child(GameObject parent, string name) =>
+		Thing(name, parent.transform.position, Vector3.one).transform.parent = parent.transform;
 
 	static GameObject Bullet(string name, int hits)
 	{
