@@ -117,7 +117,8 @@ public class LevelTests : Driver
 		Do("step 1");
 		Put("Charger", At("Follower") + new Vector3(60, 0, 150));
 		Do("step 10");
-		Assert.True(Velocity("Charger").x < -1);
+		// A unit direction: 30 a step for 10 steps of 0.02 s, whatever the distance.
+		Assert.InRange(Velocity("Charger").x, -6.1f, -5.9f);
 		Assert.Equal(0, Velocity("Charger").z);
 	}
 

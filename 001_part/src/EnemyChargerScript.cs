@@ -50,11 +50,11 @@ public class EnemyChargerScript : MonoBehaviour
 				targetToFollower = targetToPlayer;
 			}
 			rigidbody.drag = 0;
-			// Within 70 units it commits to a charge at the last offset.
+			// Within 70 units it commits to a charge along the last offset.
 			if (targetToFollower.magnitude < 70)
 			{
 				charge = 150;
-				chargeDir = targetToFollower;
+				chargeDir = Vector3.Normalize(targetToFollower);
 			}
 			else
 			{
