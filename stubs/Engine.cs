@@ -33,10 +33,9 @@ namespace UnityEngine
 			return true;
 		}
 
-		static void Tell(GameObject go, string name, object value)
-		{
-			foreach (var c in go.components.ToList()) Call(c, name, value);
-		}
+		// Calls the method on each of the object's scripts; the count of those that have it.
+		internal static int Tell(GameObject go, string name, object value) =>
+			go.components.ToList().Count(c => Call(c, name, value));
 
 		static void Send(string name, object value = null)
 		{

@@ -80,7 +80,7 @@ namespace UnityEngine
 		public void SendMessage(string methodName) => SendMessage(methodName, null);
 		public void SendMessage(string methodName, object value)
 		{
-			if (active && components.ToList().Count(c => Engine.Call(c, methodName, value)) == 0)
+			if (active && Engine.Tell(this, methodName, value) == 0)
 				Console.Error.WriteLine("SendMessage " + methodName + " has no receiver!");
 		}
 	}
