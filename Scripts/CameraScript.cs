@@ -9,10 +9,9 @@ public class CameraScript : MonoBehaviour
 	public void Update()
 	{
 		int staticZ = 120;
-		float cameraPosY;
 		Vector3 newPosition = transform.position;
 		// Height is pinned at 120 every frame, whatever moved the camera.
-		cameraPosY = newPosition.y = staticZ;
+		newPosition.y = staticZ;
 		transform.position = newPosition;
 		// Builds an orthographic matrix centred on the screen, one world unit per pixel; replaces
 		// the projection every frame.
@@ -28,15 +27,13 @@ public class CameraScript : MonoBehaviour
 	/// </summary>
 	public void LateUpdate()
 	{
-		float cameraPosX;
 		Vector3 positionX = transform.position;
-		cameraPosX = positionX.x = target.position.x;
+		positionX.x = target.position.x;
 		transform.position = positionX;
-		float cameraPosZ;
 		Vector3 positionZ = transform.position;
 		// Stays 128 units behind the target on z, so the view keeps a fixed offset while
 		// following.
-		cameraPosZ = positionZ.z = target.position.z - 128;
+		positionZ.z = target.position.z - 128;
 		transform.position = positionZ;
 	}
 	/// <summary>

@@ -20,9 +20,8 @@ public class DoorScript : MonoBehaviour
 		}
 		if (transform.position.y > -50)
 		{
-			float cameraPosY;
 			Vector3 newPosition = transform.position;
-			cameraPosY = newPosition.y = transform.position.y - 0.5f;
+			newPosition.y = transform.position.y - 0.5f;
 			transform.position = newPosition;
 		}
 	}

@@ -40,10 +40,9 @@ public class EnemyBossScript : MonoBehaviour
 				child.transform.LookAt(target, Vector3.up);
 				UnityRuntimeServices.Update(children, child);
 			}
-			float childPosY;
 			Vector3 newPosition = child.position;
 			// Absolute y, bobbing between -7 and 7 regardless of the parent's height.
-			childPosY = newPosition.y = 7 * Mathf.Sin(Time.time * 1.5f);
+			newPosition.y = 7 * Mathf.Sin(Time.time * 1.5f);
 			child.position = newPosition;
 			UnityRuntimeServices.Update(children, child);
 		}

@@ -31,10 +31,9 @@ public class EnemyZombieScript : MonoBehaviour
 				child.transform.LookAt(transform.position + rigidbody.velocity, Vector3.up);
 				UnityRuntimeServices.Update(children, child);
 			}
-			float childPosY;
 			Vector3 newPosition = child.position;
 			// Bobs between -5 and 5 twice as fast as the boss.
-			childPosY = newPosition.y = 5 * Mathf.Sin(Time.time * 3);
+			newPosition.y = 5 * Mathf.Sin(Time.time * 3);
 			child.position = newPosition;
 			UnityRuntimeServices.Update(children, child);
 		}

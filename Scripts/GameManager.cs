@@ -26,13 +26,12 @@ public class GameManager : MonoBehaviour
 		cursorType = 0;
 		cursorState = 0;
 		partsCollected = 0;
-		Ray[] rays = new Ray[5];
-		rays[0] = new Ray();
-		rays[1] = new Ray();
-		rays[2] = new Ray();
-		rays[3] = new Ray();
-		rays[4] = new Ray();
-		visRay = rays;
+		visRay = new Ray[5];
+		visRay[0] = new Ray();
+		visRay[1] = new Ray();
+		visRay[2] = new Ray();
+		visRay[3] = new Ray();
+		visRay[4] = new Ray();
 	}
 	/// <summary>
 	/// Keeps a single instance; any later copy destroys its own object.

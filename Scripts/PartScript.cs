@@ -19,10 +19,9 @@ public class PartScript : MonoBehaviour
 	}
 	public void Update()
 	{
-		float cameraPosY;
 		Vector3 newPosition = transform.position;
 		// Bobs by 3 units around its start height, one cycle every 4.2 seconds.
-		cameraPosY = newPosition.y = positionY + 3 * Mathf.Sin(Time.time * 1.5f);
+		newPosition.y = positionY + 3 * Mathf.Sin(Time.time * 1.5f);
 		transform.position = newPosition;
 	}
 	public void OnTriggerEnter(Collider other)

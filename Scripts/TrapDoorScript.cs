@@ -31,9 +31,8 @@ public class TrapDoorScript : MonoBehaviour
 		// State guard stops repeated Open calls stacking height.
 		if (state != 1)
 		{
-			float cameraPosY;
 			Vector3 newPosition = transform.position;
-			cameraPosY = newPosition.y = transform.position.y + 30;
+			newPosition.y = transform.position.y + 30;
 			transform.position = newPosition;
 		}
 		state = 1;
@@ -42,9 +41,8 @@ public class TrapDoorScript : MonoBehaviour
 	{
 		if (state != 0)
 		{
-			float cameraPosY;
 			Vector3 newPosition = transform.position;
-			cameraPosY = newPosition.y = transform.position.y - 30;
+			newPosition.y = transform.position.y - 30;
 			transform.position = newPosition;
 		}
 		state = 0;
