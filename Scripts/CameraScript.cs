@@ -118,13 +118,13 @@ public class CameraScript : MonoBehaviour
 	/// Replaces the third row so the near plane becomes clipPlane; for each i, matrix[i+2] = c -
 	/// matrix[i+3].
 	/// </summary>
-	public Matrix4x4 CalculateObliqueMatrixOrtho(UnityEngine.Matrix4x4 projection, UnityEngine.Vector4 clipPlane)
+	public Matrix4x4 CalculateObliqueMatrixOrtho(Matrix4x4 projection, Vector4 clipPlane)
 	{
 		Matrix4x4 matrix = projection;
 		Vector4 q = matrix.inverse * new Vector4(
-			UnityEngine.Mathf.Sign(clipPlane.x),
-			UnityEngine.Mathf.Sign(clipPlane.y), 1.0f, 1.0f);
-		Vector4 c = clipPlane * (2.0F / (UnityEngine.Vector4.Dot(clipPlane, q)));
+			Mathf.Sign(clipPlane.x),
+			Mathf.Sign(clipPlane.y), 1.0f, 1.0f);
+		Vector4 c = clipPlane * (2.0F / (Vector4.Dot(clipPlane, q)));
 		matrix[2] = c.x - matrix[3];
 		matrix[6] = c.y - matrix[7];
 		matrix[10] = c.z - matrix[11];

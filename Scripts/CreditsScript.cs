@@ -12,7 +12,7 @@ public class CreditsScript : MonoBehaviour
 	{
 		if (Input.GetMouseButtonDown(0) || Input.GetKeyDown("space") || Input.GetKeyDown("escape"))
 		{
-			Application.LoadLevel(Convert.ToInt32(Application.loadedLevel - 2));
+			Application.LoadLevel(Application.loadedLevel - 2);
 		}
 	}
 }

@@ -31,7 +31,7 @@ public class EnemyChargerScript : MonoBehaviour
 		Vector3 targetToPlayer;
 		if (charge > 0)
 		{
-			charge = Convert.ToInt32(charge - 1);
+			charge = charge - 1;
 			rigidbody.AddForce(-chargeDir * 30.0f);
 			if (rigidbody.velocity.magnitude > 50)
 			{

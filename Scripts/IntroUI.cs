@@ -63,11 +63,11 @@ public class IntroUI : MonoBehaviour
 	public void DoStart()
 	{
 		// Start and credits follow the menu at +1 and +2.
-		Application.LoadLevel(Convert.ToInt32(Application.loadedLevel + 1));
+		Application.LoadLevel(Application.loadedLevel + 1);
 	}
 	public void DoCredits()
 	{
-		Application.LoadLevel(Convert.ToInt32(Application.loadedLevel + 2));
+		Application.LoadLevel(Application.loadedLevel + 2);
 	}
 	public void DoQuit()
 	{
