@@ -8,10 +8,10 @@ public class CameraScript : MonoBehaviour
 	public Transform target;
 	public void Update()
 	{
-		int staticZ = 120;
+		int staticY = 120;
 		Vector3 newPosition = transform.position;
 		// Height is pinned at 120 every frame, whatever moved the camera.
-		newPosition.y = staticZ;
+		newPosition.y = staticY;
 		transform.position = newPosition;
 		// Builds an orthographic matrix centred on the screen, one world unit per pixel; replaces
 		// the projection every frame.

@@ -49,21 +49,21 @@ public class EnemyBossScript : MonoBehaviour
 	}
 	public void FixedUpdate()
 	{
-		Vector3 targetToPlayer = transform.position - GameManager.instance.follower.transform.position;
-		targetToPlayer.y = 0;
+		Vector3 targetToFollower = transform.position - GameManager.instance.follower.transform.position;
+		targetToFollower.y = 0;
 		Vector3 lairDistance = transform.position - lair;
 		lairDistance.y = 0;
 		float f = default(float);
 		rigidbody.drag = 0;
 		// Circles the follower between 30 and 200 units; pull weakens farther from the lair,
 		// reaching 0 at 300.
-		if (targetToPlayer.magnitude < 200 && targetToPlayer.magnitude > 30)
+		if (targetToFollower.magnitude < 200 && targetToFollower.magnitude > 30)
 		{
 			f = Mathf.Clamp(10 - lairDistance.magnitude / 30, 0, 10);
-			targetToPlayer = Vector3.Normalize(targetToPlayer);
-			rigidbody.AddForce(-targetToPlayer * f);
+			targetToFollower = Vector3.Normalize(targetToFollower);
+			rigidbody.AddForce(-targetToFollower * f);
 			// Perpendicular push of 10 makes it orbit.
-			rigidbody.AddForce(new Vector3(targetToPlayer.z, 0, targetToPlayer.x * -1) * 10.0f);
+			rigidbody.AddForce(new Vector3(targetToFollower.z, 0, targetToFollower.x * -1) * 10.0f);
 		}
 		else
 		{

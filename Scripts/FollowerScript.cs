@@ -30,9 +30,9 @@ public class FollowerScript : MonoBehaviour {
 			}
 			// updat vest buddle bobing
 			float newY = positionY + 3 * Mathf.Sin(Time.time*3);
-			var position22 = body.position;
-			position22.y = newY;
-			body.position = position22;	
+			var position = body.position;
+			position.y = newY;
+			body.position = position;	
 		}
 	}
 
