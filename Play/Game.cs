@@ -34,23 +34,23 @@ public class Game
 
 	public static GameObject Find(string name) => Engine.objects.First(o => o.name == name);
 
-	static float F(string word) => float.Parse(word, CultureInfo.InvariantCulture);
+	static float Number(string word) => float.Parse(word, CultureInfo.InvariantCulture);
 
 	// One command: mouse X Y, button down|up, press KEY, release KEY, step N, put NAME X Y Z, show.
 	public void Do(string line)
 	{
-		var w = line.Split((char[])null, StringSplitOptions.RemoveEmptyEntries);
-		if (w.Length == 0 || w[0].StartsWith("#")) return;
-		switch (w[0])
+		var words = line.Split((char[])null, StringSplitOptions.RemoveEmptyEntries);
+		if (words.Length == 0 || words[0].StartsWith("#")) return;
+		switch (words[0])
 		{
-			case "mouse": Input.mousePosition = new Vector3(F(w[1]), F(w[2]), 0); break;
-			case "button": Input.button = w[1] == "down"; break;
-			case "press": Input.keys.Add(w[1]); break;
-			case "release": Input.keys.Remove(w[1]); break;
-			case "put": Find(w[1]).transform.position = new Vector3(F(w[2]), F(w[3]), F(w[4])); break;
+			case "mouse": Input.mousePosition = new Vector3(Number(words[1]), Number(words[2]), 0); break;
+			case "button": Input.button = words[1] == "down"; break;
+			case "press": Input.keys.Add(words[1]); break;
+			case "release": Input.keys.Remove(words[1]); break;
+			case "put": Find(words[1]).transform.position = new Vector3(Number(words[2]), Number(words[3]), Number(words[4])); break;
 			case "show": Show(); break;
 			case "step":
-				for (int i = int.Parse(w[1]); i > 0 && !Engine.quit; i--)
+				for (int i = int.Parse(words[1]); i > 0 && !Engine.quit; i--)
 				{
 					Engine.Frame();
 					if (Engine.quit) output.WriteLine("quit");
