@@ -15,9 +15,9 @@ public class ViewTests : Driver
 		var p = At("Player");
 		Assert.Equal(new Vector3(p.x, 120, p.z - 128), At("Camera"));
 		var m = Camera.main.projectionMatrix;
-		Assert.Equal(2f / 800, m[0, 0], 6);
-		Assert.Equal(2f / 600, m[1, 1], 6);
-		Assert.Equal(2.4f / 600, m[1, 2], 6);
+		Assert.Equal(2f / Screen.width, m[0, 0], 6);
+		Assert.Equal(2f / Screen.height, m[1, 1], 6);
+		Assert.Equal(2.4f / Screen.height, m[1, 2], 6);
 		Assert.Equal(-2 / 999.7f, m[2, 2], 6);
 		Assert.Equal(-1000.3f / 999.7f, m[2, 3], 5);
 	}
