@@ -15,7 +15,7 @@ public class CameraScript : MonoBehaviour
 		transform.position = newPosition;
 		// Builds an orthographic matrix centred on the screen, one world unit per pixel; replaces
 		// the projection every frame.
-		Matrix4x4 ortho = CalcOrtho(camera.pixelWidth * -1 / 2, camera.pixelWidth / 2, camera.pixelHeight * -1 / 2, camera.pixelHeight / 2, 0.3f, 1000);
+		Matrix4x4 ortho = CalcOrtho(-camera.pixelWidth / 2, camera.pixelWidth / 2, -camera.pixelHeight / 2, camera.pixelHeight / 2, 0.3f, 1000);
 		Debug.Log(camera.projectionMatrix);
 		Plane clipPlane = new Plane();
 		clipPlane.SetNormalAndPosition(new Vector3(1, 0, 0), Vector3.zero);
@@ -88,7 +88,7 @@ public class CameraScript : MonoBehaviour
 		ret[2,2] = RuntimeServices.UnboxSingle(
 			RuntimeServices.InvokeBinaryOperator(
 				"op_Division",
-				2f * -1,
+				-2f,
 				dist));
 		ret[2,3] = RuntimeServices.UnboxSingle(
 			RuntimeServices.InvokeBinaryOperator(

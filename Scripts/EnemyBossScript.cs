@@ -63,7 +63,7 @@ public class EnemyBossScript : MonoBehaviour
 			targetToFollower = Vector3.Normalize(targetToFollower);
 			rigidbody.AddForce(-targetToFollower * f);
 			// Perpendicular push of 10 makes it orbit.
-			rigidbody.AddForce(new Vector3(targetToFollower.z, 0, targetToFollower.x * -1) * 10.0f);
+			rigidbody.AddForce(new Vector3(targetToFollower.z, 0, -targetToFollower.x) * 10.0f);
 		}
 		else
 		{

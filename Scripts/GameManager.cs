@@ -60,7 +60,7 @@ public class GameManager : MonoBehaviour
 		visRay[0].direction = new Vector3(0, 0, -1);
 		visRay[1].origin = go.transform.position - new Vector3(go.renderer.bounds.extents.x * 0.65f, 0, go.renderer.bounds.extents.z);
 		visRay[1].direction = new Vector3(0, 0, -1);
-		visRay[2].origin = go.transform.position - new Vector3(go.renderer.bounds.extents.x * -1 * 0.65f, 0, go.renderer.bounds.extents.z);
+		visRay[2].origin = go.transform.position - new Vector3(-go.renderer.bounds.extents.x * 0.65f, 0, go.renderer.bounds.extents.z);
 		visRay[2].direction = new Vector3(0, 0, -1);
 		RaycastHit hit = new RaycastHit();
 		for (int i = 0; i < 3; i++)
