@@ -29,13 +29,13 @@ public partial class SetupTerrain : MonoBehaviour {
         dst.heightmapResolution = w;
 
         // Heightmap resolution of the terrain:
-        int heightmapResolution = dst.heightmapWidth;
+        int heightmapWidth = dst.heightmapWidth;
         int heightmapHeight = dst.heightmapHeight;
 
-        float[,] heights = new float[heightmapHeight, heightmapResolution];
+        float[,] heights = new float[heightmapHeight, heightmapWidth];
      
         for (int z = 0; z < heightmapHeight; z++) {
-           for (int x = 0; x < heightmapResolution; x++) {
+           for (int x = 0; x < heightmapWidth; x++) {
               // Clamping repeats edge pixels when the grid is larger than the texture; GetPixels
               // rows start at the bottom.
               int index = (Mathf.Clamp(x, 0, w - 1) + Mathf.Clamp(z, 0, h - 1) * w);
